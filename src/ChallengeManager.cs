@@ -1,0 +1,65 @@
+using UnityEngine;
+
+public class ChallengeManager : MonoBehaviour
+{
+    private const int StartScore = 20;
+    private const int IncreaseScore = 10;
+    private const int StartScoreCoin = 20;
+    private const int IncreaseScoreCoin = 10;
+    private const int MaxScoreCoin = 100;
+    private const int StartDistance = 20;
+    private const int IncreaseDistance = 500;
+    private const int StartDistanceCoin = 20;
+    private const int IncreaseDistanceCoin = 10;
+    private const int MaxDistanceCoin = 100;
+
+    public ChallengeManager()
+    {
+    }
+
+    public static int ScoreLevel
+    {
+        get
+        {
+            return PlayerPrefs.GetInt("ScoreLevel", 1);
+        }
+        set
+        {
+            PlayerPrefs.SetInt("ScoreLevel", value);
+        }
+    }
+
+    public static int DistanceLevel
+    {
+        get
+        {
+            return PlayerPrefs.GetInt("DistanceLevel", 1);
+        }
+        set
+        {
+            PlayerPrefs.SetInt("DistanceLevel", value);
+        }
+    }
+
+    public static int GetScoreLevelValue()
+    {
+        return 20 + 10 * (ScoreLevel - 1);
+    }
+
+    public static int GetScoreCoin()
+    {
+        int num = 20 + 10 * (ScoreLevel - 1);
+        return num > 100 ? 100 : num;
+    }
+
+    public static int GetDistanceLevelValue()
+    {
+        return 20 + 500 * (DistanceLevel - 1);
+    }
+
+    public static int GetDistanceCoin()
+    {
+        int num = 20 + 10 * (DistanceLevel - 1);
+        return num > 100 ? 100 : num;
+    }
+}

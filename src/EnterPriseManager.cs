@@ -1,0 +1,49 @@
+using System;
+using UnityEngine;
+
+public class EnterPriseManager : MonoBehaviour
+{
+    public GameObject[] Offices;
+
+    public EnterPriseManager()
+    {
+    }
+
+    private static DateTime LastOnline
+    {
+        get
+        {
+            return DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("InventoryLastOnline", "0")));
+        }
+    }
+
+    private void Start()
+    {
+        foreach (GameObject office in Offices)
+            office.GetComponent<OfficeController>().LoadData();
+        DateTime now = DateTime.Now;
+        DateTime lastOnline = LastOnline;
+        if (lastOnline == DateTime.FromBinary(0L))
+            return;
+        TimeSpan timeSpan = now.Subtract(lastOnline);
+        Debug.Log("Inventory Online: " + DateTime.Now);
+        Debug.Log("Inventory Last Online: " + lastOnline);
+        if (timeSpan.Hours <= 1)
+            return;
+        Debug.Log("Update coin: " + timeSpan.Hours + " Times");
+        UpdatePerHour((uint)timeSpan.Hours);
+
+    }
+
+    public void UpdatePerHour(uint hour = 1)
+    {
+        foreach (GameObject office in Offices)
+            office.GetComponent<OfficeController>().UpdateCoinPerHour(hour);
+    }
+
+    private void OnDestroy()
+    {
+        Debug.Log("Inventory Quit " + DateTime.Now);
+        PlayerPrefs.SetString("InventoryLastOnline", DateTime.Now.ToBinary().ToString());
+    }
+}

@@ -1,0 +1,21 @@
+public enum GameState
+{
+    Start,
+    Pause,
+    Over,
+    Playing,
+}
+
+public enum JoystickMode
+{
+    AllAxis,
+    Horizontal,
+    Vertical,
+}
+
+public enum PlayMode
+{
+    Normal,
+    Score,
+    Distance,
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public class SpawnPeople : MonoBehaviour
+{
+    public GameObject[] ListPersonPrefab;
+    public Vector2 SpawnPositionX;
+    private float _timeWaitForSpawn;
+    private float _currentTime;
+    [SerializeField]
+    private float _timeWaitForSpawnMax = 5f;
+    [SerializeField]
+    private float _timeWaitForSpawnMin = 2f;
+
+    public SpawnPeople()
+    {
+    }
+
+    private void Start()
+    {
+        _timeWaitForSpawn = Random.Range(_timeWaitForSpawnMin, _timeWaitForSpawnMax);
+    }
+
+    private void Update()
+    {
+        if (GameManager.GameState != GameState.Start && GameManager.GameState != GameState.Playing)
+            return;
+        _currentTime += Time.deltaTime;
+        switch (GameManager.GameState)
+        {
+            case GameState.Start:
+                if ((double)_currentTime < (double)Extensions.Singleton<GameManager>.Instance.StartTime)
+                    break;
+                Spawn();
+                _currentTime = 0.0f;
+                break;
+            case GameState.Playing:
+                if ((double)_currentTime < (double)_timeWaitForSpawn)
+                    break;
+                Spawn();
+                _currentTime = 0.0f;
+                break;
+        }
+    }
+
+    private void Spawn()
+    {
+        GameObject original = ListPersonPrefab[Random.Range(0, ListPersonPrefab.Length)];
+        Vector2 size = original.GetComponent<BoxCollider2D>().size;
+        Vector2 vector2 = new Vector2(Random.Range(0, 2) == 1 ? SpawnPositionX.x : SpawnPositionX.y, Extensions.Singleton<GameManager>.Instance.LimitMoveVertical.y + 3f);
+        Object.Instantiate(original, vector2, Quaternion.identity, transform);
+        _timeWaitForSpawn = Random.Range(_timeWaitForSpawnMin, _timeWaitForSpawnMax);
+    }
+}
