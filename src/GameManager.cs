@@ -516,9 +516,10 @@ public class GameManager : Singleton<GameManager>
         if (_currentRevival == MaxRevivalTime && MaxRevivalTime >= 0)
             ButtonRevival.SetActive(false);
 
-        // Credits the current Coin value to the stored PlayerCoin total.
+        // Takes back the Coin value that game over credited, since the next game over credits the
+        // whole run again.
         var playerCoin = PlayerPrefs.GetInt("PlayerCoin", 0);
-        playerCoin += Coin;
+        playerCoin -= Coin;
         PlayerPrefs.SetInt("PlayerCoin", playerCoin);
 
         GameState = GameState.Playing;
@@ -532,6 +533,7 @@ public class GameManager : Singleton<GameManager>
 
     public void OnOpenInventoryEvent()
     {
+        StartCoroutine(LoadSceneFading("Inventory"));
         if (OpenInventoryEvent != null)
             OpenInventoryEvent();
     }
@@ -569,5 +571,7 @@ public class GameManager : Singleton<GameManager>
 
     public void OnContinueChallenge()
     {
+        // The level has already gone up, so reloading plays the next challenge scene.
+        OnRestartToggleEvent();
     }
 }

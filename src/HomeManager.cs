@@ -137,6 +137,7 @@ public class HomeManager : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
+            ComfirmQuitPanel.SetActive(!ComfirmQuitPanel.activeSelf);
         }
     }
 

@@ -80,7 +80,7 @@ public class InventoryManager : Extensions.Singleton<InventoryManager>
     {
         TimeSpan timeSpan = TimeSpan.FromSeconds(3600f - Time.time % 3600f);
         Timer.text = timeSpan.Minutes + ":" + timeSpan.Seconds;
-        if (timeSpan.Seconds == 0 && _preRestTimeSecond == 1)
+        if (timeSpan.Minutes == 0 && timeSpan.Seconds == 0 && _preRestTimeSecond == 1)
             GetComponent<EnterPriseManager>().UpdatePerHour();
         _preRestTimeSecond = timeSpan.Seconds;
     }
