@@ -39,7 +39,9 @@ public static class Game
                 output = Click(words[1]);
                 break;
             case "key":
-                Host.Press(Enum.Parse<KeyCode>(words[1]));
+                if (!Enum.TryParse<KeyCode>(words[1], out var key))
+                    return "no key " + words[1] + "\n";
+                Host.Press(key);
                 Host.Frame();
                 Host.Frame();
                 break;
