@@ -104,12 +104,15 @@ public static class Game
         foreach (var o in Host.SceneObjects.Where(o => o.activeInHierarchy))
         {
             var position = o.transform.position;
-            if (o.GetComponent<Text>() != null)
-                text.Append(o.name + ": " + o.GetComponent<Text>().text.Replace("\n", "\\n") + "\n");
-            if (o.GetComponent<Button>() != null)
-                text.Append("button " + o.name + (o.GetComponent<Button>().interactable ? "" : " (off)") + "\n");
-            if (o.GetComponent<Toggle>() != null)
-                text.Append("toggle " + o.name + (o.GetComponent<Toggle>().isOn ? " on" : " off") + "\n");
+            Text label = o.GetComponent<Text>();
+            Button button = o.GetComponent<Button>();
+            Toggle toggle = o.GetComponent<Toggle>();
+            if (label != null)
+                text.Append(o.name + ": " + label.text.Replace("\n", "\\n") + "\n");
+            if (button != null)
+                text.Append("button " + o.name + (button.interactable ? "" : " (off)") + "\n");
+            if (toggle != null)
+                text.Append("toggle " + o.name + (toggle.isOn ? " on" : " off") + "\n");
             if (o.GetComponent<SpriteRenderer>() != null && Math.Abs(position.x) <= 8 && Math.Abs(position.y) <= 7)
                 text.Append(FormattableString.Invariant($"sprite {o.name} at {position.x:0.00} {position.y:0.00}\n"));
         }

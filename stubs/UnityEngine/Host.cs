@@ -57,14 +57,16 @@ namespace UnityEngine
             Up = Down;
             Down = _pressed;
             _pressed = new HashSet<KeyCode>();
-            foreach (var behaviour in Behaviours())
+            // Scripts added after this snapshot have not started, so Update would skip them anyway.
+            var behaviours = Behaviours();
+            foreach (var behaviour in behaviours)
                 if (behaviour.Live && !behaviour.Started)
                 {
                     behaviour.Started = true;
                     behaviour.Send("Start");
                 }
             Physics();
-            foreach (var behaviour in Behaviours())
+            foreach (var behaviour in behaviours)
                 if (behaviour.Live && behaviour.Started)
                     behaviour.Send("Update");
             foreach (var routine in Routines.ToArray())
