@@ -152,16 +152,22 @@ public class JobTests
     public void G3_SpawnersPlaceEverythingWithinTheirLimitsAndCapMailboxes()
     {
         Do("click Play");
+        var mailboxSeen = false;
+        // Mailboxes are checked every frame: once speed ramps up, one can leave before the next spawns.
         for (var frame = 0; frame < 20 * 60; frame++)
         {
             Host.Frame();
-            Assert.True(Positions("Mailbox").Length <= 3);
+            var mailboxes = Positions("Mailbox");
+            Assert.True(mailboxes.Length <= 3);
+            Assert.All(mailboxes, p => Assert.Equal(6.24f, Math.Abs(p.x)));
+            mailboxSeen |= mailboxes.Length > 0;
         }
+        Assert.True(mailboxSeen);
         Assert.All(Positions("Car"), p => Assert.True(Math.Abs(p.x) <= 4.3f && Math.Abs(p.y - 9.2f) < 0.001f));
-        Assert.All(Positions("Mailbox").Concat(Positions("Trash")), p => Assert.Equal(6.24f, Math.Abs(p.x)));
+        Assert.All(Positions("Trash"), p => Assert.Equal(6.24f, Math.Abs(p.x)));
         Assert.All(Positions("Sewer"), p => Assert.Contains(p.x, new[] { -4.54f, 4.5f }));
         Assert.All(Positions("Person"), p => Assert.Equal(7.5f, Math.Abs(p.x)));
-        Assert.All(new[] { "Car", "Mailbox", "Trash", "Sewer", "Person" }, name => Assert.NotEmpty(Positions(name)));
+        Assert.All(new[] { "Car", "Trash", "Sewer", "Person" }, name => Assert.True(Positions(name).Length > 0, name + " missing"));
     }
 
     [Fact]
