@@ -28,10 +28,10 @@ public class EnterPriseManager : MonoBehaviour
         TimeSpan timeSpan = now.Subtract(lastOnline);
         Debug.Log("Inventory Online: " + DateTime.Now);
         Debug.Log("Inventory Last Online: " + lastOnline);
-        if (timeSpan.Hours <= 1)
+        if ((int)timeSpan.TotalHours <= 1)
             return;
-        Debug.Log("Update coin: " + timeSpan.Hours + " Times");
-        UpdatePerHour((uint)timeSpan.Hours);
+        Debug.Log("Update coin: " + (int)timeSpan.TotalHours + " Times");
+        UpdatePerHour((uint)(int)timeSpan.TotalHours);
 
     }
 

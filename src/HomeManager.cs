@@ -114,10 +114,11 @@ public class HomeManager : MonoBehaviour
         _distanceValue.text = "Need Distance: " + ChallengeManager.GetDistanceLevelValue();
         _scoreLevel.text = ChallengeManager.ScoreLevel.ToString();
         _scoreValue.text = "Need Score: " + ChallengeManager.GetScoreLevelValue();
-        if (dateTime1 >= dateTime2)
-            return;
-        Debug.Log("App Online " + DateTime.Now);
-        PlayerPrefs.SetString("AppOnline", DateTime.Now.ToBinary().ToString());
+        if (dateTime1 < dateTime2)
+        {
+            Debug.Log("App Online " + DateTime.Now);
+            PlayerPrefs.SetString("AppOnline", DateTime.Now.ToBinary().ToString());
+        }
         if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
             if (!string.IsNullOrEmpty(IosAppId))

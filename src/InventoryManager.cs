@@ -72,7 +72,7 @@ public class InventoryManager : Extensions.Singleton<InventoryManager>
 
     private void Start()
     {
-        PlayerCoin = 1000;
+        PlayerCoin = PlayerPrefs.GetInt("PlayerCoin", 1000);
         UpdateText();
     }
 

@@ -146,7 +146,7 @@ public class OfficeController : MonoBehaviour
             return;
         if (CurrentCoin >= EarnCoin)
             return;
-        long num = CurrentCoin + EarnCoin / 24 * hour;
+        long num = CurrentCoin + EarnCoin * hour / 24;
         if (num >= EarnCoin)
             CurrentCoin = EarnCoin;
         else

@@ -78,16 +78,16 @@ public class SpawnEnemy : MonoBehaviour
 
         _listCarSpawned.Add(Instantiate(carPrefabs, new Vector2(spawnX, spawnY), Quaternion.identity, transform));
 
+        var firstHalfWidth = colliderSize.x / 2;
         carPrefabs = _carPrefabs[Random.Range(0, _carPrefabs.Length)];
         colliderSize = carPrefabs.GetComponent<BoxCollider2D>().size;
 
-        // The second car goes to the other side of the first. If the first is at x 3 and the
-        // second is 2 wide, its range is -4.3..2, so its center stays at least half its width from
-        // the first.
+        // The second car goes to the other side of the first. If the first is at x 3 and both are
+        // 2 wide, its range is -4.3..1, so the two cars never overlap.
         if (spawnX > 0)
-            spawnX = Random.Range(Singleton<GameManager>.Instance.LimitMoveHorizontal.x + colliderSize.x / 2, spawnX - colliderSize.x / 2);
+            spawnX = Random.Range(Singleton<GameManager>.Instance.LimitMoveHorizontal.x + colliderSize.x / 2, spawnX - firstHalfWidth - colliderSize.x / 2);
         else
-            spawnX = Random.Range(spawnX + colliderSize.x / 2, Singleton<GameManager>.Instance.LimitMoveHorizontal.y - colliderSize.x / 2);
+            spawnX = Random.Range(spawnX + firstHalfWidth + colliderSize.x / 2, Singleton<GameManager>.Instance.LimitMoveHorizontal.y - colliderSize.x / 2);
 
         _listCarSpawned.Add(Instantiate(carPrefabs, new Vector2(spawnX, spawnY), Quaternion.identity, transform));
     }

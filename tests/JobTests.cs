@@ -108,16 +108,16 @@ public class JobTests
     }
 
     [Fact]
-    public void H5_RateOpensTheStorePageAfterAnEarlierQuit()
+    public void H5_RateOpensTheStorePageOnTheFirstLaunchAndAfterAQuit()
     {
-        Do("quit");
-        Game.Start(_dataDir);
         var stdout = Console.Out;
         var output = new StringWriter();
         Console.SetOut(output);
+        Do("click Rate", "quit");
+        Game.Start(_dataDir);
         Do("click Rate");
         Console.SetOut(stdout);
-        Assert.Contains("OpenURL http://play.google.com/store/apps/details?id=com.example.paperthrow", output.ToString());
+        Assert.Equal(2, output.ToString().Split("OpenURL http://play.google.com/store/apps/details?id=com.example.paperthrow").Length - 1);
     }
 
     [Fact]
@@ -352,6 +352,7 @@ public class JobTests
         var show = Do("click Store", "wait 0.1", "click UpgradeLevel", "show");
         Assert.Contains("Coin: 900\n", show);
         Assert.Contains("Level: 2\nLevelCoin: 100\nEarnCoin: 1%\n", show);
+        Assert.Contains("Coin: 900\n", Do("click Home", "wait 0.1", "click Store", "wait 0.1", "show"));
     }
 
     [Fact]
@@ -362,6 +363,7 @@ public class JobTests
         Assert.Contains("button CloseNotEnoughCoin", show);
         Assert.Contains("Level: 51\nLevelCoin: 600\n", show);
         PlayerPrefs.SetInt("PlayerLevel", 99);
+        PlayerPrefs.SetInt("PlayerCoin", 1000);
         show = Do("click Home", "wait 0.1", "click Store", "wait 0.1", "click UpgradeLevel", "show");
         Assert.Contains("Level: 100\nLevelCoin: Max\nEarnCoin: 50%\nbutton UpgradeLevel (off)\n", show);
     }
@@ -388,7 +390,10 @@ public class JobTests
             PlayerPrefs.SetString("InventoryLastOnline", DateTime.Now.AddHours(-23).ToBinary().ToString());
             Assert.Contains("Office1Coin: " + coins + "\n", Do("click Store", "wait 0.1", "click Enterprise", "wait 0.1", "show"));
         }
-        Assert.Contains("Coin: 1240\n", Do("click ClaimOffice1", "show"));
+        Assert.Contains("Coin: 740\n", Do("click ClaimOffice1", "show"));
+        Do("click Home", "wait 0.1");
+        PlayerPrefs.SetString("InventoryLastOnline", DateTime.Now.AddHours(-25).ToBinary().ToString());
+        Assert.Contains("Office1Coin: 240\n", Do("click Store", "wait 0.1", "click Enterprise", "wait 0.1", "show"));
     }
 
     [Fact]
