@@ -31,7 +31,7 @@ public class EnterPriseManager : MonoBehaviour
         if ((int)timeSpan.TotalHours <= 1)
             return;
         Debug.Log("Update coin: " + (int)timeSpan.TotalHours + " Times");
-        UpdatePerHour((uint)(int)timeSpan.TotalHours);
+        UpdatePerHour((uint)timeSpan.TotalHours);
 
     }
 
