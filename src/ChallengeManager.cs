@@ -13,10 +13,6 @@ public class ChallengeManager : MonoBehaviour
     private const int IncreaseDistanceCoin = 10;
     private const int MaxDistanceCoin = 100;
 
-    public ChallengeManager()
-    {
-    }
-
     public static int ScoreLevel
     {
         get

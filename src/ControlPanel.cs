@@ -10,10 +10,6 @@ public class ControlPanel : MonoBehaviour
     public GameObject NewSkinPanel;
     public GameObject EnterprisePanel;
 
-    public ControlPanel()
-    {
-    }
-
     private void Start()
     {
         UpgradePanel.SetActive(true);

@@ -5,10 +5,6 @@ public class EnterPriseManager : MonoBehaviour
 {
     public GameObject[] Offices;
 
-    public EnterPriseManager()
-    {
-    }
-
     private static DateTime LastOnline
     {
         get

@@ -29,10 +29,6 @@ public class HomeManager : MonoBehaviour
     [Tooltip("Android App ID , example: com.facebook.orca")]
     public string AndroidAppId = string.Empty;
 
-    public HomeManager()
-    {
-    }
-
     public int PlayerCoin
     {
         get

@@ -20,10 +20,6 @@ public class InventoryManager : Extensions.Singleton<InventoryManager>
     private const int MaxLevelCoin = 1000;
     private const float IncreaseEarnCoin = 0.5f;
 
-    public InventoryManager()
-    {
-    }
-
     public static int PlayerCoin
     {
         get

@@ -24,10 +24,6 @@ public class OfficeController : MonoBehaviour
     private int _currentCoin;
     private OfficeData _data;
 
-    public OfficeController()
-    {
-    }
-
     public bool IsPurchased
     {
         get

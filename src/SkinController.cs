@@ -13,10 +13,6 @@ public class SkinController : MonoBehaviour
     public Text BuyText;
     public Text SelectText;
 
-    public SkinController()
-    {
-    }
-
     public static int SelectedSkin
     {
         get

@@ -11,10 +11,6 @@ public class SpawnPeople : MonoBehaviour
     [SerializeField]
     private float _timeWaitForSpawnMin = 2f;
 
-    public SpawnPeople()
-    {
-    }
-
     private void Start()
     {
         _timeWaitForSpawn = Random.Range(_timeWaitForSpawnMin, _timeWaitForSpawnMax);

@@ -8,10 +8,6 @@ public class UpgradeManager : MonoBehaviour
     public Text EarnCoinText;
     public Button UpgradeButton;
 
-    public UpgradeManager()
-    {
-    }
-
     private void Start()
     {
         UpdateText();
