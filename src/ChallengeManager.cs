@@ -39,23 +39,23 @@ public class ChallengeManager : MonoBehaviour
 
     public static int GetScoreLevelValue()
     {
-        return 20 + 10 * (ScoreLevel - 1);
+        return StartScore + IncreaseScore * (ScoreLevel - 1);
     }
 
     public static int GetScoreCoin()
     {
-        int num = 20 + 10 * (ScoreLevel - 1);
-        return num > 100 ? 100 : num;
+        int num = StartScoreCoin + IncreaseScoreCoin * (ScoreLevel - 1);
+        return num > MaxScoreCoin ? MaxScoreCoin : num;
     }
 
     public static int GetDistanceLevelValue()
     {
-        return 20 + 500 * (DistanceLevel - 1);
+        return StartDistance + IncreaseDistance * (DistanceLevel - 1);
     }
 
     public static int GetDistanceCoin()
     {
-        int num = 20 + 10 * (DistanceLevel - 1);
-        return num > 100 ? 100 : num;
+        int num = StartDistanceCoin + IncreaseDistanceCoin * (DistanceLevel - 1);
+        return num > MaxDistanceCoin ? MaxDistanceCoin : num;
     }
 }

@@ -118,14 +118,14 @@ public class HomeManager : MonoBehaviour
         if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
             if (!string.IsNullOrEmpty(IosAppId))
-                _ratingUrl = "itms://itunes.apple.com/us/app/apple-store/{0}?mt=8".Replace("{0}", IosAppId);
+                _ratingUrl = IosRatingUri.Replace("{0}", IosAppId);
             else
                 Debug.LogWarning("Please set iOSAppID variable");
         }
         else if (Application.platform == RuntimePlatform.Android)
-            _ratingUrl = "http://play.google.com/store/apps/details?id={0}".Replace("{0}", Application.identifier);
+            _ratingUrl = AndroidRatingUri.Replace("{0}", Application.identifier);
         else if (!string.IsNullOrEmpty(AndroidAppId))
-            _ratingUrl = "http://play.google.com/store/apps/details?id={0}".Replace("{0}", AndroidAppId);
+            _ratingUrl = AndroidRatingUri.Replace("{0}", AndroidAppId);
         else
             Debug.LogWarning("Please set AndroidAppId variable");
     }

@@ -43,7 +43,7 @@ public class InventoryManager : Extensions.Singleton<InventoryManager>
         }
         private set
         {
-            if (value > 100)
+            if (value > MaxLevel)
                 return;
             PlayerPrefs.SetInt("PlayerLevel", value);
         }
@@ -53,8 +53,8 @@ public class InventoryManager : Extensions.Singleton<InventoryManager>
     {
         get
         {
-            int num = PlayerLevel / 10 * 100 + 100;
-            return num < 1000 ? num : 1000;
+            int num = PlayerLevel / IncreaseLevel * IncreaseLevelCoin + StartLevelCoin;
+            return num < MaxLevelCoin ? num : MaxLevelCoin;
         }
     }
 
@@ -62,7 +62,7 @@ public class InventoryManager : Extensions.Singleton<InventoryManager>
     {
         get
         {
-            return PlayerLevel * 0.5f;
+            return PlayerLevel * IncreaseEarnCoin;
         }
     }
 
@@ -101,7 +101,7 @@ public class InventoryManager : Extensions.Singleton<InventoryManager>
 
     public void UpgradeLevel()
     {
-        if (PlayerLevel >= 100)
+        if (PlayerLevel >= MaxLevel)
             return;
         PlayerCoin -= LevelCoin;
         ++PlayerLevel;

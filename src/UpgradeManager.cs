@@ -17,7 +17,7 @@ public class UpgradeManager : MonoBehaviour
     {
         LevelText.text = InventoryManager.PlayerLevel.ToString();
         EarnCoinText.text = InventoryManager.EarnCoin + "%";
-        if (InventoryManager.PlayerLevel != 100)
+        if (InventoryManager.PlayerLevel != InventoryManager.MaxLevel)
         {
             LevelCoinText.text = InventoryManager.LevelCoin.ToString();
             UpgradeButton.interactable = true;
