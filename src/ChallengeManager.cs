@@ -44,8 +44,8 @@ public class ChallengeManager : MonoBehaviour
 
     public static int GetScoreCoin()
     {
-        int num = StartScoreCoin + IncreaseScoreCoin * (ScoreLevel - 1);
-        return num > MaxScoreCoin ? MaxScoreCoin : num;
+        int coin = StartScoreCoin + IncreaseScoreCoin * (ScoreLevel - 1);
+        return coin > MaxScoreCoin ? MaxScoreCoin : coin;
     }
 
     public static int GetDistanceLevelValue()
@@ -55,7 +55,7 @@ public class ChallengeManager : MonoBehaviour
 
     public static int GetDistanceCoin()
     {
-        int num = StartDistanceCoin + IncreaseDistanceCoin * (DistanceLevel - 1);
-        return num > MaxDistanceCoin ? MaxDistanceCoin : num;
+        int coin = StartDistanceCoin + IncreaseDistanceCoin * (DistanceLevel - 1);
+        return coin > MaxDistanceCoin ? MaxDistanceCoin : coin;
     }
 }

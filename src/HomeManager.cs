@@ -104,13 +104,13 @@ public class HomeManager : MonoBehaviour
     private void Start()
     {
         CoinText.text = PlayerCoin.ToString();
-        DateTime dateTime1 = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("AppOnline", "0")));
-        DateTime dateTime2 = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("LastOnline", "0")));
+        DateTime appOnline = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("AppOnline", "0")));
+        DateTime lastOnline = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("LastOnline", "0")));
         _distanceLevel.text = ChallengeManager.DistanceLevel.ToString();
         _distanceValue.text = "Need Distance: " + ChallengeManager.GetDistanceLevelValue();
         _scoreLevel.text = ChallengeManager.ScoreLevel.ToString();
         _scoreValue.text = "Need Score: " + ChallengeManager.GetScoreLevelValue();
-        if (dateTime1 < dateTime2)
+        if (appOnline < lastOnline)
         {
             Debug.Log("App Online " + DateTime.Now);
             PlayerPrefs.SetString("AppOnline", DateTime.Now.ToBinary().ToString());

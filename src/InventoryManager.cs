@@ -53,8 +53,8 @@ public class InventoryManager : Extensions.Singleton<InventoryManager>
     {
         get
         {
-            int num = PlayerLevel / IncreaseLevel * IncreaseLevelCoin + StartLevelCoin;
-            return num < MaxLevelCoin ? num : MaxLevelCoin;
+            int levelCoin = PlayerLevel / IncreaseLevel * IncreaseLevelCoin + StartLevelCoin;
+            return levelCoin < MaxLevelCoin ? levelCoin : MaxLevelCoin;
         }
     }
 
@@ -95,7 +95,7 @@ public class InventoryManager : Extensions.Singleton<InventoryManager>
     {
         Anim.SetBool("Fade", true);
         Black.enabled = true;
-        yield return new WaitUntil(() => (double)Black.color.a == 1.0);
+        yield return new WaitUntil(() => Black.color.a == 1f);
         SceneManager.LoadScene(scene);
     }
 

@@ -142,11 +142,11 @@ public class OfficeController : MonoBehaviour
             return;
         if (CurrentCoin >= EarnCoin)
             return;
-        long num = CurrentCoin + EarnCoin * hour / 24;
-        if (num >= EarnCoin)
+        long coin = CurrentCoin + EarnCoin * hour / 24;
+        if (coin >= EarnCoin)
             CurrentCoin = EarnCoin;
         else
-            CurrentCoin = (int)num;
+            CurrentCoin = (int)coin;
         SaveData();
     }
 
@@ -159,17 +159,15 @@ public class OfficeController : MonoBehaviour
         }
         else
         {
-            int num = playerCoin - BuyCoin;
             IsPurchased = true;
-            InventoryManager.PlayerCoin = num;
+            InventoryManager.PlayerCoin = playerCoin - BuyCoin;
         }
     }
 
     private void OnClickClaimButton()
     {
-        int playerCoin = InventoryManager.PlayerCoin;
-        int num = playerCoin + CurrentCoin;
+        int playerCoin = InventoryManager.PlayerCoin + CurrentCoin;
         CurrentCoin = 0;
-        InventoryManager.PlayerCoin = num;
+        InventoryManager.PlayerCoin = playerCoin;
     }
 }

@@ -58,29 +58,29 @@ public class SpawnEnemy : MonoBehaviour
 
     private void Spawn()
     {
-        var carPrefabs = _carPrefabs[Random.Range(0, _carPrefabs.Length)];
-        var colliderSize = carPrefabs.GetComponent<BoxCollider2D>().size;
+        var carPrefab = _carPrefabs[Random.Range(0, _carPrefabs.Length)];
+        var colliderSize = carPrefab.GetComponent<BoxCollider2D>().size;
         // X is inset by half the collider width: with limits -5.3..5.3 and width 2 the range is
         // -4.3..4.3. Y is 3 units above the top bound.
         var spawnPosition = new Vector2(Random.Range(Singleton<GameManager>.Instance.LimitMoveHorizontal.x + colliderSize.x / 2, Singleton<GameManager>.Instance.LimitMoveHorizontal.y - colliderSize.x / 2),
             Singleton<GameManager>.Instance.LimitMoveVertical.y + 3f);
 
-        _listCarSpawned.Add(Instantiate(carPrefabs, spawnPosition, Quaternion.identity, transform));
+        _listCarSpawned.Add(Instantiate(carPrefab, spawnPosition, Quaternion.identity, transform));
     }
 
     private void Spawn2Enemies()
     {
-        var carPrefabs = _carPrefabs[Random.Range(0, _carPrefabs.Length)];
-        var colliderSize = carPrefabs.GetComponent<BoxCollider2D>().size;
+        var carPrefab = _carPrefabs[Random.Range(0, _carPrefabs.Length)];
+        var colliderSize = carPrefab.GetComponent<BoxCollider2D>().size;
 
         var spawnX = Random.Range(Singleton<GameManager>.Instance.LimitMoveHorizontal.x + colliderSize.x / 2, Singleton<GameManager>.Instance.LimitMoveHorizontal.y - colliderSize.x / 2);
         var spawnY = Singleton<GameManager>.Instance.LimitMoveVertical.y + 3f;
 
-        _listCarSpawned.Add(Instantiate(carPrefabs, new Vector2(spawnX, spawnY), Quaternion.identity, transform));
+        _listCarSpawned.Add(Instantiate(carPrefab, new Vector2(spawnX, spawnY), Quaternion.identity, transform));
 
         var firstHalfWidth = colliderSize.x / 2;
-        carPrefabs = _carPrefabs[Random.Range(0, _carPrefabs.Length)];
-        colliderSize = carPrefabs.GetComponent<BoxCollider2D>().size;
+        carPrefab = _carPrefabs[Random.Range(0, _carPrefabs.Length)];
+        colliderSize = carPrefab.GetComponent<BoxCollider2D>().size;
 
         // The second car goes to the other side of the first. If the first is at x 3 and both are
         // 2 wide, its range is -4.3..1, so the two cars never overlap.
@@ -89,7 +89,7 @@ public class SpawnEnemy : MonoBehaviour
         else
             spawnX = Random.Range(spawnX + firstHalfWidth + colliderSize.x / 2, Singleton<GameManager>.Instance.LimitMoveHorizontal.y - colliderSize.x / 2);
 
-        _listCarSpawned.Add(Instantiate(carPrefabs, new Vector2(spawnX, spawnY), Quaternion.identity, transform));
+        _listCarSpawned.Add(Instantiate(carPrefab, new Vector2(spawnX, spawnY), Quaternion.identity, transform));
     }
 
     private void DestroyAllCar()

@@ -24,13 +24,13 @@ public class SpawnPeople : MonoBehaviour
         switch (GameManager.GameState)
         {
             case GameState.Start:
-                if ((double)_currentTime < (double)Extensions.Singleton<GameManager>.Instance.StartTime)
+                if (_currentTime < Extensions.Singleton<GameManager>.Instance.StartTime)
                     break;
                 Spawn();
                 _currentTime = 0.0f;
                 break;
             case GameState.Playing:
-                if ((double)_currentTime < (double)_timeWaitForSpawn)
+                if (_currentTime < _timeWaitForSpawn)
                     break;
                 Spawn();
                 _currentTime = 0.0f;
@@ -40,10 +40,9 @@ public class SpawnPeople : MonoBehaviour
 
     private void Spawn()
     {
-        GameObject original = ListPersonPrefab[Random.Range(0, ListPersonPrefab.Length)];
-        Vector2 size = original.GetComponent<BoxCollider2D>().size;
-        Vector2 vector2 = new Vector2(Random.Range(0, 2) == 1 ? SpawnPositionX.x : SpawnPositionX.y, Extensions.Singleton<GameManager>.Instance.LimitMoveVertical.y + 3f);
-        Object.Instantiate(original, vector2, Quaternion.identity, transform);
+        GameObject personPrefab = ListPersonPrefab[Random.Range(0, ListPersonPrefab.Length)];
+        Vector2 spawnPosition = new Vector2(Random.Range(0, 2) == 1 ? SpawnPositionX.x : SpawnPositionX.y, Extensions.Singleton<GameManager>.Instance.LimitMoveVertical.y + 3f);
+        Instantiate(personPrefab, spawnPosition, Quaternion.identity, transform);
         _timeWaitForSpawn = Random.Range(_timeWaitForSpawnMin, _timeWaitForSpawnMax);
     }
 }
