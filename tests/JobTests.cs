@@ -69,7 +69,7 @@ public class JobTests
     }
 
     [Fact]
-    public void H1_HomeShowsStoredCoinsAndChallengeTargets()
+    public void HomeShowsStoredCoinsAndChallengeTargets()
     {
         PlayerPrefs.SetInt("PlayerCoin", 123);
         PlayerPrefs.SetInt("DistanceLevel", 2);
@@ -81,7 +81,7 @@ public class JobTests
     }
 
     [Fact]
-    public void H2_ChallengeOpensItsCanvasAndBackReturns()
+    public void ChallengeOpensItsCanvasAndBackReturns()
     {
         Assert.Contains("button ScoreChallenge", Do("click Challenge", "show"));
         var home = Do("click Back", "show");
@@ -93,7 +93,7 @@ public class JobTests
     [InlineData("", "Score: Score\\n0", "click Play")]
     [InlineData("Score", "Distance: Scene\\n1", "click Challenge", "click ScoreChallenge")]
     [InlineData("Distance", "Score: Scene\\n1", "click Challenge", "click DistanceChallenge")]
-    public void H3_PlayAndChallengesSetPlayModeAndFadeIntoGamePlay(string playMode, string hud, params string[] commands)
+    public void PlayAndChallengesSetPlayModeAndFadeIntoGamePlay(string playMode, string hud, params string[] commands)
     {
         var show = Do(commands.Concat(new[] { "wait 2.1", "show" }).ToArray());
         Assert.Equal(playMode, PlayerPrefs.GetString("PlayMode", "none"));
@@ -102,13 +102,13 @@ public class JobTests
     }
 
     [Fact]
-    public void H4_StoreFadesIntoTheInventory()
+    public void StoreFadesIntoTheInventory()
     {
         Assert.StartsWith("Inventory\n", Do("click Store", "wait 0.1", "show"));
     }
 
     [Fact]
-    public void H5_RateOpensTheStorePageOnTheFirstLaunchAndAfterAQuit()
+    public void RateOpensTheStorePageOnTheFirstLaunchAndAfterAQuit()
     {
         var stdout = Console.Out;
         var output = new StringWriter();
@@ -121,7 +121,7 @@ public class JobTests
     }
 
     [Fact]
-    public void H6_M3_EscapeTogglesTheQuitPanelWhoseQuitStoresLastOnline()
+    public void EscapeTogglesTheQuitPanelWhoseQuitStoresLastOnline()
     {
         Assert.Contains("button Quit", Do("key Escape", "show"));
         Assert.DoesNotContain("button Quit", Do("key Escape", "show"));
@@ -131,7 +131,7 @@ public class JobTests
     }
 
     [Fact]
-    public void G1_RunSpawnsTheSelectedPlayerAndShowsTheHudAfterStartTime()
+    public void RunSpawnsTheSelectedPlayerAndShowsTheHudAfterStartTime()
     {
         var starting = Do("click Play", "wait 1", "show");
         Assert.Contains("sprite Player1(Clone) at 0.00 -3.00", starting);
@@ -140,7 +140,7 @@ public class JobTests
     }
 
     [Fact]
-    public void G2_DistanceAdvancesAndSpeedRampsPastTheFirstThreshold()
+    public void DistanceAdvancesAndSpeedRampsPastTheFirstThreshold()
     {
         Do("click Play", "wait 14");
         Assert.InRange(Number(Text("Distance")), 24, 30);
@@ -149,7 +149,7 @@ public class JobTests
     }
 
     [Fact]
-    public void G3_SpawnersPlaceEverythingWithinTheirLimitsAndCapMailboxes()
+    public void SpawnersPlaceEverythingWithinTheirLimitsAndCapMailboxes()
     {
         Do("click Play");
         var mailboxSeen = false;
@@ -171,7 +171,7 @@ public class JobTests
     }
 
     [Fact]
-    public void G4_JoystickSteersAtMostFullSpeedWithinTheLimits()
+    public void JoystickSteersAtMostFullSpeedWithinTheLimits()
     {
         Do("click Play", "wait 2.1", "drag 1150 150", "wait 0.5");
         Assert.Equal(2.5, Positions("Player")[0].x, 2);
@@ -181,7 +181,7 @@ public class JobTests
     }
 
     [Fact]
-    public void G5_FireThrowsOnePaperPerIntervalToItsSide()
+    public void FireThrowsOnePaperPerIntervalToItsSide()
     {
         Do("click Play", "wait 2.1", "click LeftFire", "click LeftFire", "wait 0.1");
         Assert.True(Assert.Single(Positions("Paper")).x < 0);
@@ -190,7 +190,7 @@ public class JobTests
     }
 
     [Fact]
-    public void G6_APaperThatReachesAMailboxScores()
+    public void APaperThatReachesAMailboxScores()
     {
         Do("click Play", "wait 2.1");
         Deliver(1);
@@ -198,7 +198,7 @@ public class JobTests
     }
 
     [Fact]
-    public void G7_MissesAreNotifiedAndTheFifthInARowEndsTheRun()
+    public void MissesAreNotifiedAndTheFifthInARowEndsTheRun()
     {
         Do("click Play");
         WaitUntil(() => Shown("Notification"));
@@ -220,7 +220,7 @@ public class JobTests
     }
 
     [Fact]
-    public void G8_GameOverPaysDistanceAndScoreWithTheEarnCoinBonus()
+    public void GameOverPaysDistanceAndScoreWithTheEarnCoinBonus()
     {
         PlayerPrefs.SetInt("PlayerLevel", 100);
         Do("click Play", "wait 2.1");
@@ -234,7 +234,7 @@ public class JobTests
     }
 
     [Fact]
-    public void G9_M1_DistanceChallengeWinPaysAndContinuePlaysTheNextScene()
+    public void DistanceChallengeWinPaysAndContinuePlaysTheNextScene()
     {
         Do("click Challenge", "click DistanceChallenge");
         WaitUntil(() => Shown("GameOverChallengeCanvas"));
@@ -246,7 +246,7 @@ public class JobTests
     }
 
     [Fact]
-    public void G9_ScoreChallengeWinsAtItsTarget()
+    public void ScoreChallengeWinsAtItsTarget()
     {
         Do("click Challenge", "click ScoreChallenge", "wait 2.1");
         Deliver(20);
@@ -255,7 +255,7 @@ public class JobTests
     }
 
     [Fact]
-    public void G9_ChallengeLossOffersPlayAgainAndRevivalAndPaysNothing()
+    public void ChallengeLossOffersPlayAgainAndRevivalAndPaysNothing()
     {
         Do("click Challenge", "click ScoreChallenge");
         WaitUntil(() => Shown("GameOverChallengeCanvas"));
@@ -265,7 +265,7 @@ public class JobTests
     }
 
     [Fact]
-    public void G10_MenuPausesAndResumeGoesOn()
+    public void MenuPausesAndResumeGoesOn()
     {
         Do("click Play", "wait 3");
         var distance = Text("Distance");
@@ -278,7 +278,7 @@ public class JobTests
     }
 
     [Fact]
-    public void G11_M4_RevivalGoesOnAndTheRunIsCreditedOnce()
+    public void RevivalGoesOnAndTheRunIsCreditedOnce()
     {
         Do("click Play", "wait 2.1");
         Singleton<GameManager>.Instance.MaxRevivalTime = 1;
@@ -295,7 +295,7 @@ public class JobTests
     }
 
     [Fact]
-    public void G12_RestartReloadsGamePlayAndHomeFadesHome()
+    public void RestartReloadsGamePlayAndHomeFadesHome()
     {
         Do("click Play", "wait 3");
         var first = Singleton<GameManager>.Instance;
@@ -306,13 +306,13 @@ public class JobTests
     }
 
     [Fact]
-    public void M2_InventoryOnThePauseMenuOpensTheInventory()
+    public void InventoryOnThePauseMenuOpensTheInventory()
     {
         Assert.StartsWith("Inventory\n", Do("click Play", "wait 3", "click Menu", "click Inventory", "wait 0.1", "show"));
     }
 
     [Fact]
-    public void G13_EscapeAfterGameOverShowsTheHud()
+    public void EscapeAfterGameOverShowsTheHud()
     {
         Do("click Play");
         WaitUntil(() => Shown("GameOverDefaultCanvas"));
@@ -321,14 +321,14 @@ public class JobTests
     }
 
     [Fact]
-    public void I1_InventoryShowsCoinsAndTheCountdownToTheHour()
+    public void InventoryShowsCoinsAndTheCountdownToTheHour()
     {
         var show = Do("click Store", "wait 0.1", "show");
         Assert.Contains("Coin: 1000\nTimer: 59:59\n", show);
     }
 
     [Fact]
-    public void I1_M5_OfficesEarnOnceAnHourNotEveryMinute()
+    public void OfficesEarnOnceAnHourNotEveryMinute()
     {
         Do("click Store", "wait 0.1", "click Enterprise", "wait 0.1", "click BuyOffice1", "wait 120");
         Assert.Contains("button ClaimOffice1 (off)", Do("show"));
@@ -336,7 +336,7 @@ public class JobTests
     }
 
     [Fact]
-    public void I2_TogglesShowTheirPanels()
+    public void TogglesShowTheirPanels()
     {
         Assert.Contains("button UpgradeLevel", Do("click Store", "wait 0.1", "show"));
         var skins = Do("click NewSkin", "wait 0.1", "show");
@@ -347,7 +347,7 @@ public class JobTests
     }
 
     [Fact]
-    public void I3_UpgradeRaisesTheLevelForItsPrice()
+    public void UpgradeRaisesTheLevelForItsPrice()
     {
         var show = Do("click Store", "wait 0.1", "click UpgradeLevel", "show");
         Assert.Contains("Coin: 900\n", show);
@@ -356,7 +356,7 @@ public class JobTests
     }
 
     [Fact]
-    public void I3_TooFewCoinsShowNotEnoughCoinAndLevel100ShowsMax()
+    public void TooFewCoinsShowNotEnoughCoinAndLevel100ShowsMax()
     {
         PlayerPrefs.SetInt("PlayerLevel", 50);
         var show = Do("click Store", "wait 0.1", "click UpgradeLevel", "click UpgradeLevel", "show");
@@ -369,7 +369,7 @@ public class JobTests
     }
 
     [Fact]
-    public void I4_SkinsAreBoughtSelectedAndSpawnInTheNextRun()
+    public void SkinsAreBoughtSelectedAndSpawnInTheNextRun()
     {
         Assert.Contains("button CloseNotEnoughCoin", Do("click Store", "wait 0.1", "click NewSkin", "wait 0.1", "click BuySkin3", "show"));
         var show = Do("click CloseNotEnoughCoin", "click BuySkin2", "click SelectSkin2", "show");
@@ -380,7 +380,7 @@ public class JobTests
     }
 
     [Fact]
-    public void I5_OfficesAreBoughtSavedAndPayForHoursAwayUpToTheirEarnCoin()
+    public void OfficesAreBoughtSavedAndPayForHoursAwayUpToTheirEarnCoin()
     {
         Assert.Contains("button CloseNotEnoughCoin", Do("click Store", "wait 0.1", "click Enterprise", "wait 0.1", "click BuyOffice1", "click BuyOffice2", "show"));
         Assert.Contains("\"IsPurchased\":true", File.ReadAllText(Path.Combine(_dataDir, "Office1.data")));
@@ -397,7 +397,7 @@ public class JobTests
     }
 
     [Fact]
-    public void I6_HomeFadesBackHome()
+    public void HomeFadesBackHome()
     {
         Assert.StartsWith("Home\n", Do("click Store", "wait 0.1", "click Home", "wait 0.1", "show"));
     }
